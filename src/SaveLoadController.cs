@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no behaviour of its own.
+/// </summary>
+public class SaveLoadController : MonoBehaviour {
+
+
+
+	void Start () {
+	
+	}
+	
+
+	void Update () {
+	
+	}
+}
