@@ -79,7 +79,7 @@ public class AudioClipPlayer : Singleton<AudioClipPlayer> {
         }
     }
 
-    public void PlayClicp(SimpleTalkClip.STClip[] clipArray, int indexer, GameObject requestObject)
+    public void PlayClicp(SimpleTalkClip.STClip[] clipArray, int indexer = 0, GameObject requestObject = null)
     {
         // An interrupted speaker is reset to frame 0 before the new clip starts.
         if (ASource.isPlaying)

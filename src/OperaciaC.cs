@@ -1,5 +1,5 @@
 using System.Collections;
-using SimpleTalkClip;
+using static SimpleTalkClip;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using SimpleTalkClip;
+using static SimpleTalkClip;
 using UnityEngine;
 using UnityEngine.UI;
 
