@@ -36,7 +36,7 @@ namespace UnityEngine
 		/// <summary>Clears the scene, the registered scenes and assets, time, input and the log of exceptions.</summary>
 		public static void Reset(string prefsFolder)
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in objects) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
 			objects.Clear(); destroyQueue.Clear(); coroutines.Clear(); assets.Clear(); scenes.Clear(); overlaps.Clear();
 			exceptions.Clear(); Input.touches.Clear(); Input.keys.Clear(); Gizmos.lines.Clear();
 			levelToLoad = null; frame = 0; time = 0; Time.deltaTime = 0;

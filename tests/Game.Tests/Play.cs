@@ -2,6 +2,7 @@
 // the scripts logged.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,7 @@ public abstract class Play : IDisposable
 		Engine.Reset(prefs);
 		Application.systemLanguage = SystemLanguage.English;
 		ImLoc.Lang = "EN";
+		typeof(UiZvezda).GetField("autosavecounter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 		Console.SetOut(log);
 		Engine.RegisterScene("Gadukino", Scenes.Game);
 		Engine.RegisterScene("BrightonBeach", Scenes.Game);
