@@ -8,13 +8,6 @@ using Object = UnityEngine.Object;
 
 public class SystemTests : Play
 {
-	// A fresh engine starts with no singleton cached; Engine.Reset leaves the old components alive.
-	public SystemTests()
-	{
-		foreach (Type t in typeof(SaveGame).Assembly.GetTypes().Where(t => t.BaseType != null && t.BaseType.IsGenericType))
-			t.BaseType.GetMethod("SetNull").Invoke(null, null);
-	}
-
 	static MainMenu Menu()
 	{
 		if (Save == null) Scenes.Make<SaveGame>("SaveGame");
