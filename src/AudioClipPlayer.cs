@@ -42,8 +42,9 @@ public class AudioClipPlayer : Singleton<AudioClipPlayer> {
                     UIMenu.SetActive(true);
                     if(tempForItem != null)
                     {
-                        tempForItem();
+                        System.Action temp = tempForItem;
                         tempForItem = null;
+                        temp();
                     }
                 }
                 else
