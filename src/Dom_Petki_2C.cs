@@ -74,7 +74,7 @@ public class Dom_Petki_2C : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The star button is disabled during the walk; nothing here enables it again.
+	/// The star button is disabled during the walk and the door animation.
 	/// </summary>
 	public void FalowToDor()
 	{
@@ -101,6 +101,7 @@ public class Dom_Petki_2C : MonoBehaviour {
 		dorOpen.SetActive(true);
 		AnimDorOpen.SetActive(false);
 		PetkaAnim.SetActive(false);
+		Singleton<UiZvezda>.GetSingleton().SetActiveZvezdaButton(true);
 		// The open state is saved only after the animation and clip have finished.
 		Singleton<SaveGame>.GetSingleton().gameInfo.Add(keyDorState,"1");
 	}
@@ -133,9 +134,10 @@ public class Dom_Petki_2C : MonoBehaviour {
 	/// </summary>
 	public void EndCloseDor()
 	{
-		dorClose.SetActive(false);
+		dorDown.SetActive(true);
 		hideAnimDefPetka.SetActive(true);
 		PetkaAnim.SetActive(false);
+		Singleton<UiZvezda>.GetSingleton().SetActiveZvezdaButton(true);
 		Singleton<SaveGame>.GetSingleton().gameInfo.Add(keyDorState,"2");
 	}
 }
