@@ -7,14 +7,6 @@ public class LibertyTests : Play
 {
 	static string cls;
 
-	// A fresh engine has no singleton cached from the last test (Engine.Reset leaves components undestroyed).
-	public LibertyTests()
-	{
-		foreach (Type t in typeof(SaveGame).Assembly.GetTypes())
-			if (t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>))
-				t.BaseType.GetMethod("SetNull").Invoke(null, null);
-	}
-
 	static SpriteAnimation[] A(int n) { return Enumerable.Range(0, n).Select(i => new SpriteAnimation("a" + i, 1)).ToArray(); }
 	static Vector3 P(float x) { return new Vector3(x, -1); }
 	static void Off(params Component[] cs) { foreach (Component c in cs) c.gameObject.SetActive(false); }
