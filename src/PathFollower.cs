@@ -50,6 +50,7 @@ public class PathFollower : MonoBehaviour
             // A waypoint within 0.01 units counts as reached and is removed.
             if (Vector2.Distance(transform.position, path[0]) < 0.01f)
             {
+                transform.position = path[0];
                 path.RemoveAt(0);
                 // Arrival actions fire only when the reached point equals the requested target
                 // exactly in both x and y.
