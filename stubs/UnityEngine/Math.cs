@@ -22,13 +22,11 @@ namespace UnityEngine
 			float m = d.magnitude;
 			return m <= maxDistanceDelta || m == 0 ? target : current + d * (maxDistanceDelta / m);
 		}
-		/// <summary>Unsigned angle in degrees between the two directions.</summary>
+		/// <summary>Unsigned angle in degrees between the two directions (a zero vector has none, so it is 90 from any).</summary>
 		public static float Angle(Vector2 from, Vector2 to)
 		{
-			float m = from.magnitude * to.magnitude;
-			if (m < 1e-15f) return 0;
-			double cos = Math.Clamp((from.x * to.x + from.y * to.y) / m, -1, 1);
-			return (float)(Math.Acos(cos) * 180 / Math.PI);
+			Vector2 a = from.normalized, b = to.normalized;
+			return (float)(Math.Acos(Math.Clamp(a.x * b.x + a.y * b.y, -1, 1)) * 180 / Math.PI);
 		}
 		public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
 	}

@@ -95,6 +95,7 @@ public class PlayTests : Play
 		Assert.False(walk.hideMainSprite.activeSelf);
 		Engine.Run(1.5f);
 		Assert.Equal(new Vector3(4, 3, -2), petka.transform.position);
+		Assert.True(walk.hideMainSprite.activeSelf);
 		petka.GoToPoint(new Vector3(0, 3));
 		vich.GoToPoint(new Vector3(4, 3));
 		Engine.Run(0.2f);
