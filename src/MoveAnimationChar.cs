@@ -15,7 +15,7 @@ public class MoveAnimationChar : MonoBehaviour {
     int tIndex;
     public bool isNotWorck;
 
-    void Wake()
+    void Awake()
     {
         isNotWorck = true;
         StartCoroutine(StartWalk());
