@@ -8,7 +8,6 @@ public class DungeonTests : Play
 	Location L;
 	static AudioClipPlayer P { get { return Singleton<AudioClipPlayer>.GetSingleton(); } }
 	static bool Is(string key) { return Save.gameInfo[key].AsBool; }
-	static MoveAnimationChar Walk(PathFollower h) { return h.transform.Cast<Transform>().First().GetComponent<MoveAnimationChar>(); }
 	static void Anims(params PackedSprite[] s) { foreach (PackedSprite p in s) p.animations = new[] { new SpriteAnimation("a", 1), new SpriteAnimation("b", 1), new SpriteAnimation("c", 1) }; }
 	static void Until(Func<bool> done) { Assert.True(Engine.RunUntil(done, 20)); }
 

@@ -2,6 +2,7 @@
 // the scripts logged.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -49,6 +50,9 @@ public abstract class Play : IDisposable
 		Engine.Step();
 		return GameObject.Find(location + "(Clone)");
 	}
+
+	/// <summary>The hero's walk animation controller (its first child).</summary>
+	protected static MoveAnimationChar Walk(PathFollower hero) { return hero.transform.Cast<Transform>().First().GetComponent<MoveAnimationChar>(); }
 
 	protected static void Tap(Vector2 point)
 	{

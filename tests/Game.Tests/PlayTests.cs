@@ -5,7 +5,6 @@ using Xunit;
 public class PlayTests : Play
 {
 	static PathFollower Hero(string name) { return GameObject.Find(name).GetComponent<PathFollower>(); }
-	static MoveAnimationChar Walk(PathFollower hero) { return hero.transform.Cast<Transform>().First().GetComponent<MoveAnimationChar>(); }
 	static Vector2 At(string name) { return GameObject.Find(name).transform.position; }
 	static T Used<T>(Location loc, string name, Vector3 at) where T : Component, new()
 	{
