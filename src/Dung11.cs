@@ -79,7 +79,6 @@ public class Dung11 : MonoBehaviour
 
 		laserON.SetActive(false);
 		animOffLaser.gameObject.SetActive (true);
-		animOffLaser.PlayAnim(0);
 		isPlayAnimOffLaser = true;
 		// Arms the speech in the else branch of Start for the next normal visit here.
 		Singleton<SaveGame>.GetSingleton().gameInfo.Add("Dung05_Posle_Altarya_Zahod","true");

@@ -16,9 +16,16 @@ public class PackedSprite : MonoBehaviour
 {
 	public SpriteAnimation[] animations = new SpriteAnimation[0];
 	public int defaultAnim;
+	/// <summary>Set by the scene on a sprite that plays its default animation by itself when it starts.</summary>
+	public bool playAnimOnStart;
 	SpriteAnimation current;
 	float startTime;
 	bool animating;
+
+	void Start()
+	{
+		if (playAnimOnStart) PlayAnim(defaultAnim);
+	}
 
 	public void PlayAnim(int index)
 	{

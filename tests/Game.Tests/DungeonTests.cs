@@ -154,7 +154,7 @@ public class DungeonTests : Play
 	public void J33_Dung11LaserOffToDung05ThenSpeechOnceAndDischarges()
 	{
 		Scenes.Location("Dung05");
-		Dung11 d = At<Dung11>("Dung11", x => { x.laserOFF.SetActive(false); x.animOffLaser.gameObject.SetActive(false); x.pointVich.position = new Vector3(1, 0); Anims(x.petkaAnim, x.vichAnim, x.animOffLaser); });
+		Dung11 d = At<Dung11>("Dung11", x => { x.laserOFF.SetActive(false); x.animOffLaser.gameObject.SetActive(false); x.animOffLaser.playAnimOnStart = true; x.pointVich.position = new Vector3(1, 0); Anims(x.petkaAnim, x.vichAnim, x.animOffLaser); });
 		Assert.True(d.laserON.activeSelf && !d.laserOFF.activeSelf && Clip == null);
 		d.PetkaUseRazryad();
 		Until(() => d.petkaAnim.gameObject.activeSelf);

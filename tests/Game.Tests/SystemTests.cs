@@ -150,7 +150,7 @@ public class SystemTests : Play
 			subtitles.subtitlesText = subtitles.subtitlesObject.AddComponent<Text>();
 			Scenes.Fill(Scenes.Make<OptionController>("Options"));
 			IntroController intro = Scenes.Make<IntroController>("Intro");
-			intro.ScenesArray = new[] { "Intro/Kran", "Intro/PDom", "Intro/End", "Intro/PDom" };
+			intro.ScenesArray = new[] { "Intro/Kran", "Intro/PDom", "Intro/End", "Intro/SpriteEnd", "Intro/PDom" };
 			intro.skipsButton = Scenes.Obj("SkipButton", null, false);
 		});
 		AudioClip none = null;
@@ -159,6 +159,13 @@ public class SystemTests : Play
 		ScenesEnd end = Scenes.Make<ScenesEnd>("End");
 		end.getEndanimation = Scenes.Make<Animator>("Anim", end.transform).gameObject;
 		Engine.RegisterAsset("Intro/End", end.gameObject);
+		ScenesEnd spriteEnd = Scenes.Make<ScenesEnd>("SpriteEnd");
+		PackedSprite endSprite = Scenes.Make<PackedSprite>("Anim", spriteEnd.transform);
+		endSprite.animations = new[] { new SpriteAnimation("idle", 0.1f), new SpriteAnimation("end", 2) };
+		endSprite.defaultAnim = 1;
+		endSprite.playAnimOnStart = true;
+		spriteEnd.getEndanimation = endSprite.gameObject;
+		Engine.RegisterAsset("Intro/SpriteEnd", spriteEnd.gameObject);
 		Engine.LoadScene("Intro");
 		IntroController intro = Singleton<IntroController>.GetSingleton();
 		SubtitlesController subtitles = Singleton<SubtitlesController>.GetSingleton();
@@ -179,20 +186,24 @@ public class SystemTests : Play
 		Engine.Step();
 		Assert.Equal("PDom.first", Object.FindObjectOfType<PDomController>().audio.clip.name);
 		Assert.True(Engine.RunUntil(() => Find("End") != null, 3));
-		Assert.True(Engine.RunUntil(() => Find("PDom") != null, 3));
+		Assert.True(Engine.RunUntil(() => Find("SpriteEnd") != null, 3));
+		Engine.Run(1.9f);
+		Assert.Null(Find("PDom"));
+		Assert.True(Engine.RunUntil(() => Find("PDom") != null, 0.3f));
 		Engine.Step();
 		Assert.Equal("PDom.second", Object.FindObjectOfType<PDomController>().audio.clip.name);
 		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Gadukino", 3));
 		Assert.Empty(Engine.exceptions);
 	}
 
-	static void BBCutscene(string name, bool petka)
+	static SceneEndBBIntro BBCutscene(string name, bool petka)
 	{
 		SceneEndBBIntro end = Scenes.Fill(Scenes.Make<SceneEndBBIntro>(name));
 		end.isPetka = petka;
 		end.Uhodit.SetActive(false);
 		end.gameObject.SetActive(false);
 		Engine.RegisterAsset("BBIntro/" + name, end.gameObject);
+		return end;
 	}
 
 	[Fact]
@@ -203,7 +214,13 @@ public class SystemTests : Play
 			if (Save == null) Scenes.Make<SaveGame>("SaveGame");
 			Scenes.Fill(Scenes.Make<IntroControllerBB>("IntroBB")).ScenesArray = new[] { "BBIntro/BB1", "BBIntro/BB2" };
 		});
-		BBCutscene("BB1", false);
+		SceneEndBBIntro bb1 = BBCutscene("BB1", false);
+		bb1.isTowAnimation = true;
+		bb1.towAnimation.SetActive(false);
+		bb1.checkSound.audio.clip = Scenes.Clip("BB1.sound", 2);
+		PackedSprite flight = bb1.checkSound.GetComponent<PackedSprite>();
+		flight.animations = new[] { new SpriteAnimation("flight", 1) };
+		flight.playAnimOnStart = true;
 		BBCutscene("BB2", true);
 		Scenes.Location("Broadway", "BB");
 		Engine.LoadScene("BrightonBeachIntro");
@@ -211,7 +228,11 @@ public class SystemTests : Play
 		Engine.Step();
 		Assert.Contains("Movie perelet.mp4 Hidden", Log);
 		Assert.Equal("Loading...", intro.LSText.text);
-		Assert.True(Engine.RunUntil(() => Find("BB1") != null, 1));
+		Assert.True(Engine.RunUntil(() => Find("BB1") != null && Find("BB1").activeSelf, 1));
+		SceneEndBBIntro shown = Find("BB1").GetComponent<SceneEndBBIntro>();
+		Engine.Run(0.9f);
+		Assert.False(shown.towAnimation.activeSelf);
+		Assert.True(Engine.RunUntil(() => shown.towAnimation.activeSelf, 0.2f));
 		Assert.True(Engine.RunUntil(() => Find("BB2") != null, 3));
 		Assert.Null(Find("BB1"));
 		Assert.True(Engine.RunUntil(() => Find("Broadway") != null, 6));
