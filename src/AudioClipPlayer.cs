@@ -57,12 +57,14 @@ public class AudioClipPlayer : Singleton<AudioClipPlayer> {
                         }
                     }
                     else
-                        if (tempClips.Length > index)
+                        if (tempClips.Length > index + 1)
                         {
                             tempClips[index].sprite.GetComponent<PackedSprite>().PlayAnim(0);
                             index++;
                             PlayClicp(tempClips, index, null);
                         }
+                        else
+                            isNextPlayClip = false;
             }
             else
             {

@@ -71,6 +71,7 @@ public class HutorC : MonoBehaviour {
 		juravalSPalkoy.SetActive(true);
 		kolodec.SetActive(false);
 		kolodecIn.SetActive(true);
+		StartCoroutine(loadAnimSpusck());
 		Singleton<UiZvezda>.GetSingleton().SetDefaultState();
 	}
 	public void InKolodec()

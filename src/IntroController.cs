@@ -63,6 +63,7 @@ public class IntroController : Singleton<IntroController> {
 		if (needLoad && isEndLoad) 
 		{
 			needLoad = false;
+			isEndLoad = false;
 			StartCoroutine(Gonext());
 		}
 	}

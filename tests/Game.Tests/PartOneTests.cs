@@ -59,6 +59,10 @@ public class PartOneTests : Play
 		c.InKolodec();
 		To("Dung00");
 		Assert.Null(GameObject.Find("Spusck(Clone)"));
+		c = In<HutorC>("Hutor", "gPalka", "Hutor_FirstInKolodec");
+		c.PalkaOnJuravl();
+		c.InKolodec();
+		Until(() => GameObject.Find("Spusck(Clone)") != null);
 	}
 
 	[Fact]

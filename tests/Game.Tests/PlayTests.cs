@@ -113,6 +113,11 @@ public class PlayTests : Play
 		Engine.Run(1);
 		Assert.Equal(stop, petka.transform.position);
 		Assert.Equal(1, n);
+		petka.waitEndMove = false;
+		petka.speed = 0.15f;
+		petka.GoToPoint(stop + new Vector3(0.05f, 0));
+		Engine.Run(1);
+		Assert.Equal(2, n);
 		Assert.Equal(0.2f, vich.transform.localScale.x, 3);
 		Mover mover = Scenes.Make<Mover>("Mover");
 		Input.keys.Add(KeyCode.W);
@@ -238,6 +243,10 @@ public class PlayTests : Play
 		Assert.Equal("E", Clip);
 		Talk();
 		Assert.Equal(1, n);
+		SimpleTalkClip.STClip[] last = Scenes.Lines(speaker, "F");
+		last[0].isPlayNextClip = true;
+		player.PlayClicp(last);
+		Assert.True(Engine.RunUntil(() => player.UIMenu.activeSelf, 3));
 		Assert.Empty(Engine.exceptions);
 	}
 
@@ -250,6 +259,7 @@ public class PlayTests : Play
 		hutor.kolodecKey = "Hutor_Kolodec";
 		hutor.palkaKey = "Palka";
 		hutor.MoveToPointPetka.transform.position = new Vector3(4, 0);
+		Engine.RegisterAsset(hutor.pathAnimSpusck = "Gadukino/Spusck", hutor.tempAnim);
 		Scenes.Location("Dung00");
 		Enter("Gadukino", "Hutor");
 		hutor = Object.FindObjectOfType<HutorC>();

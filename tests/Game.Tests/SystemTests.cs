@@ -193,6 +193,14 @@ public class SystemTests : Play
 		Engine.Step();
 		Assert.Equal("PDom.second", Object.FindObjectOfType<PDomController>().audio.clip.name);
 		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Gadukino", 3));
+		Engine.LoadScene("Intro");
+		intro = Singleton<IntroController>.GetSingleton();
+		Assert.True(Engine.RunUntil(() => Find("Kran") != null, 1));
+		intro.NextPlayScenes();
+		Assert.True(Engine.RunUntil(() => Find("PDom") != null, 1));
+		intro.NextPlayScenes();
+		Assert.True(Engine.RunUntil(() => Find("End") != null, 0.3f));
+		Assert.Null(Find("PDom"));
 		Assert.Empty(Engine.exceptions);
 	}
 
