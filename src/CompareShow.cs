@@ -20,10 +20,10 @@ public class CompareShow : MonoBehaviour {
 		if (temp) 
 		{	
 			target.SetActive(temp);
-			// saveFirstShow clears the flag and saves, so target shows only the first time.
+			// saveFirstShow flips the stored flag and saves, so target shows only the first time.
 			if (saveFirstShow) 
 			{
-				temp = !temp;
+				temp = !Singleton<SaveGame>.GetSingleton().gameInfo[key].AsBool;
 				Singleton<SaveGame>.GetSingleton().gameInfo.Add(key, 
 			                                            temp.ToString());
 				Singleton<SaveGame>.GetSingleton().SaveGameInfo();

@@ -54,11 +54,11 @@ public class ScrollWiew : Singleton<ScrollWiew> {
 
 	private IEnumerator RefreshList () 
 	{
-		index = 0; 
 		// Waits three frames so items switched on or off this frame have settled before layout.
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
+		index = 0; 
 		foreach (Transform item in list.transform)
 		{
 		    // Only active items take a slot, packed in order; more active items than positionList

@@ -6,8 +6,8 @@ namespace MeltaRa.Utillities {
 		
 		public static void GizmosDrawCircle( Vector3 position, Vector3 up, float size, int divisions )
 		{
-			// First rim point is up * size turned 90 degrees about the X axis.
-			Vector3 vec1 = Quaternion.Euler( 90 ,0,0) * ( up * size );
+			// First rim point lies across up, up.magnitude * size from the centre.
+			Vector3 vec1 = Vector3.Cross( up.y == 0 && up.z == 0 ? Vector3.up : Vector3.right, up ).normalized * up.magnitude * size;
 			for ( int i = 0 ; i < divisions ; i ++ )
 			{
 				// Each step turns the point by 360 / divisions about up. For example, 8 divisions
